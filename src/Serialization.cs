@@ -1,0 +1,52 @@
+using System;
+using UnityEngine;
+using System.Collections.Generic;
+using System.Linq;
+
+[Serializable]
+public class Serialization<T>
+{
+
+  [SerializeField]
+  List<T> target;
+
+  public List<T> ToList() { return target; }
+
+  public Serialization(List<T> target)
+  {
+    this.target = target;
+  }
+}
+
+[Serializable]
+public class Serialization<TKey, TValue> : ISerializationCallbackReceiver
+{
+  [SerializeField]
+  List<TKey> keys;
+  [SerializeField]
+  List<TValue> values;
+
+  Dictionary<TKey, TValue> target;
+  public Dictionary<TKey, TValue> ToDictionary() { return target; }
+
+  public Serialization(Dictionary<TKey, TValue> target)
+  {
+    this.target = target;
+  }
+
+  public void OnBeforeSerialize()
+  {
+    keys = new List<TKey>(target.Keys);
+    values = new List<TValue>(target.Values);
+  }
+
+  public void OnAfterDeserialize()
+  {
+    var count = Math.Min(keys.Count, values.Count);
+    target = new Dictionary<TKey, TValue>(count);
+    for (var i = 0; i < count; ++i)
+    {
+      target.Add(keys[i], values[i]);
+    }
+  }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker component only; it has no behaviour.
+/// </summary>
+public class StartPlace : MonoBehaviour
+{
+    private void OnDrawGizmos()
+    {
+
+    }
+}
