@@ -1,0 +1,6 @@
+//广告条的位置
+public enum BannerLocation
+{
+  HomeBanner,
+  GameBanner
+}
