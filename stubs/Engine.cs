@@ -230,8 +230,8 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public bool isPlaying;
-        public void Play() => isPlaying = true;
+        public readonly List<AudioClip> played = new List<AudioClip>();
+        public void Play() => played.Add(clip);
     }
 
     public class Animation : Component

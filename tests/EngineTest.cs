@@ -12,6 +12,7 @@ public abstract class EngineTest : IDisposable
     protected EngineTest()
     {
         Host.Reset();
+        Host.Scenes.Clear();
         PlayerPrefs.DeleteAll();
     }
 
