@@ -216,8 +216,8 @@ public class CarManager : MonoBehaviour
             return null;
         }
 
-        // Picks an index between 0 and count - 1, excluding count - 1 itself.
-        int index = Random.Range(0, count - 1);
+        // Picks an index from 0 to count - 1.
+        int index = Random.Range(0, count);
 
         return carMaterials[index];
 

@@ -30,6 +30,8 @@ public class LevelItem : MonoBehaviour {
 
         SetState();
 
+        SetLightStar(levelData.StarsCount);
+
       }
       else
       {

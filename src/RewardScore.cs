@@ -8,14 +8,17 @@ public class RewardScore : MonoBehaviour
     public Text GreetTxt;
 
     /// <summary>
-    /// A null greet hides the greeting; later calls do not show it again.
+    /// A null greet hides the greeting; a given one shows it again.
     /// </summary>
     public void Show(int score, string greet)
     {
         if (greet == null)
             GreetTxt.gameObject.SetActive(false);
         else
+        {
+            GreetTxt.gameObject.SetActive(true);
             GreetTxt.text = greet;
+        }
         
         ScoreTxt.text = "+ " + score.ToString();
 

@@ -136,8 +136,11 @@ public class GameTests : EngineTest
     [Fact]
     public void LevelSelect_ShowsNumbersLocksAndStarsAndStartsOnlyAnUnlockedLevel()
     {
+        UnitZ.dataManager.SetLevelState(0, 1, 2);
         UnitZ.dataManager.SetLevelState(1, 1, 0);
         Game.Command("click Levels");
+        Assert.Equal(2, Host.Objects.Count(o => o.name == "Level 1 star" && o.activeInHierarchy));
+        Assert.Equal(0, Host.Objects.Count(o => o.name == "Level 2 star" && o.activeInHierarchy));
         Assert.Equal("3", Text("Level 3"));
         Assert.Equal("locked", Text("Level 3 state"));
         Assert.Null(Text("Level 2 state"));
@@ -263,6 +266,7 @@ public class GameTests : EngineTest
         car = Park(game, 180);
         Assert.Equal("perfect", car.GetComponent<AudioSource>().clip.name);
         Assert.Equal("+ 60", Text("Reward"));
+        Assert.Equal("PERFACT", Text("Greeting"));
         Assert.Equal("80", game.gameScorePanel.CoinLabel.text);
         Assert.Equal(3, game.ParkingEffect.GetComponent<Animator>().triggers.Count);
     }

@@ -55,7 +55,7 @@ public class PartsTests : EngineTest
         cars.carPrefabs = new[] { Prefab("Car", typeof(CarController)) };
         cars.policeCarPrefab = Prefab("Police");
         cars.CarIcons = new[] { new Sprite() };
-        cars.carMaterials = new Material[0];
+        cars.carMaterials = new[] { new Material(), new Material() };
         boot.SetActive(true);
 
         foreach (System.Func<GameObject> get in new System.Func<GameObject>[] { cars.GetCorectParkPlace, cars.GetRandomNoParkItem, cars.GetRandomItem, cars.GetRandomCar })
@@ -75,7 +75,7 @@ public class PartsTests : EngineTest
         Assert.Equal("Car(Clone)", cars.GetCarById(0).gameObject.name);
         Assert.Null(cars.GetCarById(1));
         Assert.NotSame(cars.GetPoliceCar(), cars.GetPoliceCar());
-        Assert.Null(cars.GetRandomMaterial());
+        Assert.Equal(2, Enumerable.Range(0, 100).Select(i => cars.GetRandomMaterial()).Distinct().Count());
         Assert.Same(cars.CarIcons[0], cars.GetCarIconById(0));
         Assert.Null(cars.GetCarIconById(-1));
     }
