@@ -10,6 +10,8 @@ Console.Write(Game.Screen());
 string line;
 while ((line = Console.ReadLine()) != null)
 {
-    Console.Write(Game.Command(line) is var said && said != "" ? said + "\n" : "");
+    string said = Game.Command(line);
+    if (said != "")
+        Console.WriteLine(said);
     Console.Write(Game.Screen());
 }

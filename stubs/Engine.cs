@@ -23,7 +23,7 @@ namespace UnityEngine
 
     public static class Input
     {
-        internal static bool mouseDown, mouseUp, mouseHeld;
+        internal static bool mouseDown, mouseUp;
         internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
 
         public static bool GetMouseButtonDown(int button) => button == 0 && mouseDown;

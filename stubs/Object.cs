@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     public class Object
     {
-        public string name;
+        public virtual string name { get; set; }
         internal bool destroyed;
 
         static bool Alive(Object o) => !ReferenceEquals(o, null) && !o.destroyed;
@@ -48,7 +48,6 @@ namespace UnityEngine
         internal void Attach(Component c)
         {
             c.gameObject = this;
-            c.name = name;
             components.Add(c);
         }
 
@@ -89,6 +88,7 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
+        public override string name { get => gameObject.name; set => gameObject.name = value; }
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
