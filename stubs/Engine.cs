@@ -88,7 +88,7 @@ namespace UnityEngine
         {
             if (v == null)
                 sb.Append("null");
-            else if (v is string || v is Enum)
+            else if (v is string)
                 sb.Append(JsonSerializer.Serialize(v.ToString()));
             else if (v is bool b)
                 sb.Append(b ? "true" : "false");
