@@ -60,7 +60,8 @@ public static class Game
 
         var cars = Enumerable.Range(0, 3).Select(id => Car("Car" + id, p, id)).ToArray();
         var police = Make("Police", p, typeof(Rigidbody));
-        Make("Siren", police.transform, typeof(AudioSource), typeof(AudioController)).GetComponent<AudioController>().audioClips = Clips();
+        Make("Siren", police.transform, typeof(AudioSource), typeof(AudioController)).GetComponent<AudioController>().audioClips =
+            new[] { new AudioClip { name = "siren" } };
 
         var road = Make("Road", p);
         var rode = road.AddComponent<Rode>();
@@ -148,14 +149,15 @@ public static class Game
         for (int id = 0; id < 6; id++)
         {
             string name = "Level " + (id + 1);
-            var item = Add<LevelItem>("LevelItem " + (id + 1), levels.transform);
+            // The item is itself the button, locked or not: its handler checks the state.
+            var item = Make("LevelItem " + (id + 1), levels.transform, typeof(Button), typeof(LevelItem)).GetComponent<LevelItem>();
+            item.GetComponent<Button>().onClick = item.OnItemClicked;
             item.LevelId = id;
             item.UnLockPart = Make("Open", item.transform);
             item.LockPart = Make("Locked", item.transform);
             Label(name + " state", item.LockPart.transform, "locked");
             item.LevelIdLabel = new[] { Label(name, item.UnLockPart.transform), Label(name, item.LockPart.transform) };
             item.StarsImg = Enumerable.Range(0, 3).Select(i => Label(name + " star", item.UnLockPart.transform, "*").gameObject).ToArray();
-            Button("Play " + (id + 1), item.UnLockPart.transform, item.OnItemClicked);
         }
 
         var inventory = garage.gameObject.AddComponent<InventoryPanel>();
@@ -280,11 +282,23 @@ public static class Game
             var car = game.carController.transform;
             sb.AppendFormat("car: x {0:F1}, z {1:F1}, heading {2:F0}\n", car.position.x, car.position.z, car.rotation.eulerAngles.y);
         }
+        if (game != null)
+        {
+            var police = shown.FirstOrDefault(o => o.name == "Police(Clone)");
+            sb.AppendFormat("camera: z {0:F1}\n", game.mainCamera.transform.position.z);
+            if (police != null)
+                sb.AppendFormat("police: x {0:F1}, z {1:F1}\n", police.transform.position.x, police.transform.position.z);
+        }
         if (game != null && game.curRode != null && game.curRode.ParkingPlace != null)
         {
             var place = game.curRode.ParkingPlace;
             string kind = place.childCount > 0 && place.GetChild(0).gameObject.CompareTag("NoPark") ? "no-park bay" : "bay";
             sb.AppendFormat("{0}: {1}, z {2:F0}\n", kind, place.position.x > 0 ? "right" : "left", place.position.z);
+            var parked = game.curRode.GetComponentsInChildren<ParkedCar>().Select(p =>
+                string.Format("{0} z {1:F0} {2}", p.transform.position.x > 0 ? "right" : "left", p.transform.position.z, p.meshRenderer.material.name));
+            sb.Append("parked: ").Append(string.Join(", ", parked)).Append('\n');
+            if (game.curRode.ParkArrow.gameObject.activeInHierarchy)
+                sb.AppendFormat("arrow: z {0:F0}\n", game.curRode.ParkArrow.position.z);
         }
         return sb.ToString();
     }

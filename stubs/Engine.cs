@@ -1,6 +1,7 @@
 // Stand-ins for the rest of the UnityEngine surface that the game calls: time, input, logging,
 // saved prefs, JSON, physics bodies and plain renderer, sound and effect parts that keep what they
-// are told, and the Android Java bridge. Written here from the game's calls; not taken from Unity.
+// are told (sound and effects print each call), and the Android Java bridge. Written here from the
+// game's calls; not taken from Unity.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -231,26 +232,50 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop;
         public readonly List<AudioClip> played = new List<AudioClip>();
-        public void Play() => played.Add(clip);
+
+        public void Play()
+        {
+            played.Add(clip);
+            Console.WriteLine("sound: " + clip.name);
+        }
     }
 
     public class Animation : Component
     {
         public bool isPlaying;
-        public void Play() => isPlaying = true;
+
+        public void Play()
+        {
+            isPlaying = true;
+            Console.WriteLine(name + ": play");
+        }
     }
 
     public class Animator : Component
     {
         public readonly List<string> triggers = new List<string>();
-        public void SetTrigger(string name) => triggers.Add(name);
+        public void SetTrigger(string name)
+        {
+            triggers.Add(name);
+            Console.WriteLine(this.name + ": " + name);
+        }
     }
 
     public class ParticleSystem : Component
     {
         public bool isPlaying;
-        public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
+
+        public void Play()
+        {
+            isPlaying = true;
+            Console.WriteLine(name + ": play");
+        }
+
+        public void Stop()
+        {
+            isPlaying = false;
+            Console.WriteLine(name + ": stop");
+        }
     }
 
     public static class Gizmos

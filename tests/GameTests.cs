@@ -144,10 +144,9 @@ public class GameTests : EngineTest
         Assert.Equal("3", Text("Level 3"));
         Assert.Equal("locked", Text("Level 3 state"));
         Assert.Null(Text("Level 2 state"));
-        Host.Objects.Single(o => o.name == "LevelItem 3").GetComponent<LevelItem>().OnItemClicked();
-        Host.Step();
+        Assert.Equal("", Game.Command("click LevelItem 3"));
         Assert.Equal("Main", UnityEngine.SceneManagement.SceneManager.GetSceneAt(0).name);
-        Game.Command("click Play 2");
+        Game.Command("click LevelItem 2");
         Assert.Equal("Game", UnityEngine.SceneManagement.SceneManager.GetSceneAt(0).name);
         Assert.Equal(1, UnitZ.dataManager.playerInfo.CurLevelId);
     }
