@@ -150,8 +150,8 @@ public static class Game
         {
             string name = "Level " + (id + 1);
             // The item is itself the button, locked or not: its handler checks the state.
-            var item = Make("LevelItem " + (id + 1), levels.transform, typeof(Button), typeof(LevelItem)).GetComponent<LevelItem>();
-            item.GetComponent<Button>().onClick = item.OnItemClicked;
+            var item = Add<LevelItem>("LevelItem " + (id + 1), levels.transform);
+            item.gameObject.AddComponent<Button>().onClick = item.OnItemClicked;
             item.LevelId = id;
             item.UnLockPart = Make("Open", item.transform);
             item.LockPart = Make("Locked", item.transform);

@@ -254,6 +254,7 @@ namespace UnityEngine
     public class Animator : Component
     {
         public readonly List<string> triggers = new List<string>();
+
         public void SetTrigger(string name)
         {
             triggers.Add(name);
