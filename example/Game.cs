@@ -79,8 +79,8 @@ public static class Game
         parked.AddComponent<ParkedCar>().meshRenderer = Add<MeshRenderer>("Body", parked.transform);
         Box(parked, Vector3.zero, new Vector3(2, 2, 4), false, "DeadPoint");
         var noPark = Box(Make("NoPark", p), Vector3.zero, new Vector3(4, 10, 8), true, "NoPark");
-        // The bay reaches across the lane, so that driving straight through it counts as passing it.
-        var bay = Box(Make("Bay", p), new Vector3(-2.5f, 0, 0), new Vector3(9, 10, 16), true, "CorectParkPlace");
+        // The bay, centred on its place, reaches across the lane from either side, so that driving straight through it counts as passing it.
+        var bay = Box(Make("Bay", p), Vector3.zero, new Vector3(14, 10, 16), true, "CorectParkPlace");
 
         var boot = Make("Boot", null, typeof(UnitZ), typeof(GameManager), typeof(DataManager), typeof(CarManager), typeof(RodeManager));
         var data = boot.GetComponent<DataManager>();

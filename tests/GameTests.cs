@@ -332,15 +332,20 @@ public class GameTests : EngineTest
     [Fact]
     public void MissedBay_ShowsTheBayArrowAndEndsTheGameAfterASecond()
     {
-        var game = Play(place => Holds(place, "CorectParkPlace"));
-        while (!game.isGameOver)
-            Host.Step();
-        Assert.Equal(game.curRode.ParkingPlace.position.ToString(), Shown("BayArrow").transform.position.ToString());
-        Host.Run(0.9f);
-        Assert.Null(Shown("GameOver"));
-        Host.Run(0.1f);
-        Assert.NotNull(Shown("GameOver"));
-        Assert.Null(Shown("Next"));
+        foreach (int side in new[] { 1, -1 })
+        {
+            var game = Play(place => Holds(place, "CorectParkPlace") && Math.Sign(place.position.x) == side);
+            var rode = game.curRode;
+            while (!game.isGameOver)
+                Host.Step();
+            Assert.Same(rode, game.curRode);
+            Assert.Equal(rode.ParkingPlace.position.ToString(), Shown("BayArrow").transform.position.ToString());
+            Host.Run(0.9f);
+            Assert.Null(Shown("GameOver"));
+            Host.Run(0.1f);
+            Assert.NotNull(Shown("GameOver"));
+            Assert.Null(Shown("Next"));
+        }
     }
 
     [Fact]
