@@ -26,6 +26,7 @@ public class AudioController : MonoBehaviour
         curIndex = index;
         if (UnitZ.dataManager && UnitZ.dataManager.AudioOn)
         {
+            audioSource.loop = false;
             audioSource.clip = audioClips[index];
             audioSource.Play();
         }

@@ -154,10 +154,10 @@ public class CarController : MonoBehaviour
         if (Moving)
         {
             transform.position += new Vector3(0, 0, maxSpeed) * Time.deltaTime;
-            if (audioController)
+            if (audioController && !Turning)
             {
                 // AudioController ignores a repeat of the current index, so calling this every
-                // frame starts the loop only once.
+                // frame starts the loop only once. While turning, the drift clip plays instead.
                 audioController.PlayAudioByIndex(0, true);
             }
         }
@@ -208,7 +208,10 @@ public class CarController : MonoBehaviour
             // radius 10.
             collision.rigidbody.AddExplosionForce(400000, collision.contacts[0].point, 10f);
 
-            audioController.PlayAudioByIndex(1);
+            if (audioController)
+            {
+                audioController.PlayAudioByIndex(1);
+            }
 
             if (UnitZ.gameManager)
             {

@@ -24,7 +24,7 @@ public class NativeClass
 	  Debuger.Log("ShowBanner:" + getLocaltionName(location));
 
 	  #if UNITY_ANDROID
-	  AndroidJavaClass jc = new AndroidJavaClass(JAVA_CLASS);
+	  using AndroidJavaClass jc = new AndroidJavaClass(JAVA_CLASS);
     jc.CallStatic("showBanner",getLocaltionName(location));
 	  #endif
 	}
@@ -34,7 +34,7 @@ public class NativeClass
     Debuger.Log("HideBanner:" + getLocaltionName(location));
 
     #if UNITY_ANDROID
-	  AndroidJavaClass jc = new AndroidJavaClass(JAVA_CLASS);
+	  using AndroidJavaClass jc = new AndroidJavaClass(JAVA_CLASS);
     jc.CallStatic("hideBanner",getLocaltionName(location));
     #endif
   }
@@ -44,7 +44,7 @@ public class NativeClass
     Debuger.Log("ShowInterstitialAd");
 
     #if UNITY_ANDROID
-	  AndroidJavaClass jc = new AndroidJavaClass(JAVA_CLASS);
+	  using AndroidJavaClass jc = new AndroidJavaClass(JAVA_CLASS);
     jc.CallStatic("showInterstitialAd");
     #endif
   }
@@ -54,7 +54,7 @@ public class NativeClass
 
     Debuger.Log("GameExit");
     #if UNITY_ANDROID
-	  AndroidJavaClass jc = new AndroidJavaClass(JAVA_CLASS);
+	  using AndroidJavaClass jc = new AndroidJavaClass(JAVA_CLASS);
     jc.CallStatic("gameExit");
     #endif
 

@@ -33,8 +33,8 @@ public class Rode : MonoBehaviour
     //创建旁停路边的物体
     public void CreateSideItems()
     {
-        int ParkingIndex = Random.Range(0, parkPlaceList.Length - 1);
-        int NoPathPlaceIndex = Random.Range(0, parkPlaceList.Length - 1);
+        int ParkingIndex = Random.Range(0, parkPlaceList.Length);
+        int NoPathPlaceIndex = Random.Range(0, parkPlaceList.Length);
 
         //创建概率
         int CreateIndex = Random.Range(0, 10) < 9 ? ParkingIndex : NoPathPlaceIndex;
@@ -55,7 +55,7 @@ public class Rode : MonoBehaviour
                 GameObject prefabItem;
 
                 //创建禁停位物体或者需要停靠的位置
-                if (NoPathPlaceIndex == CreateIndex)
+                if (CreateIndex != ParkingIndex)
                 {
                     prefabItem = UnitZ.carManager.GetRandomNoParkItem();
                 }

@@ -26,6 +26,8 @@ namespace DG.Tweening
 
         public bool IsComplete() => complete;
         public int CompletedLoops() => loops;
+        /// <summary>A tween here plays one loop, so its length is the same with loops or without.</summary>
+        public float Duration(bool includeLoops = true) => duration;
 
         /// <summary>Plays on; returns the time left over past the end, or -1 while it runs.</summary>
         internal virtual float Advance(float dt)

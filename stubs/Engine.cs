@@ -287,11 +287,12 @@ namespace UnityEngine
     }
 
     /// <summary>The app's Java helper (banners, interstitial ad, exit) is not here: each call is printed.</summary>
-    public class AndroidJavaClass
+    public class AndroidJavaClass : IDisposable
     {
         readonly string className;
         public AndroidJavaClass(string className) { this.className = className; }
         public void CallStatic(string methodName, params object[] args) =>
             Console.WriteLine(className + "." + methodName + "(" + string.Join(", ", args) + ")");
+        public void Dispose() { }
     }
 }

@@ -206,11 +206,16 @@ public class GameTests : EngineTest
         Assert.Equal(10, game.carController.earnScore);
         Assert.Equal(60, game.gameScorePanel.sliderBar.MaxValue);
         Assert.Equal("0", Text("Score"));
+
+        // Below level 3 the first road always holds the bay.
+        for (int start = 0; start < 20; start++)
+            Assert.True(Holds(Play(place => true).curRode.ParkingPlace, "CorectParkPlace"));
     }
 
     [Fact]
     public void Driving_SpawnsTheNextRoadMakesItCurrentRecyclesThePassedOneAndTheCameraFollows()
     {
+        UnitZ.dataManager.playerInfo.CurLevelId = 3;
         var game = Play(place => Holds(place, "NoPark"));
         var first = game.curRode;
         var car = game.carController;
@@ -293,6 +298,8 @@ public class GameTests : EngineTest
     [InlineData("no-park bay")]
     public void FailedParking_CallsThePoliceWhichEndsTheGame(string fault)
     {
+        if (fault == "no-park bay")
+            UnitZ.dataManager.playerInfo.CurLevelId = 3;
         var game = Play(place => Holds(place, fault == "no-park bay" ? "NoPark" : "CorectParkPlace"));
         DriveToBay(game, fault == "outside the bay" ? 30 : 9, fault == "no-park bay" ? "NoPark" : "CorectParkPlace");
         var car = Park(game, fault == "wrong heading" ? 150 : 180, () =>
@@ -311,10 +318,14 @@ public class GameTests : EngineTest
         Assert.Null(Shown("Next"));
     }
 
-    [Fact]
-    public void Crash_PushesTheParkedCarPlaysTheCrashAndCallsThePolice()
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void Crash_PushesTheParkedCarPlaysTheCrashAndCallsThePolice(bool sound)
     {
-        var game = Play(place => Holds(place, "CorectParkPlace") && place.position.z > 100);
+        var game = Play(place => Holds(place, "CorectParkPlace") && place.position.z > 100 && place.position.x > 0);
+        if (!sound)
+            game.carController.audioController = null;
         var parked = game.curRode.GetComponentsInChildren<ParkPlace>().Single(p => p.transform.position.z == 60 && p.transform.position.x > 0).transform.GetChild(0);
         var start = parked.position;
         while (game.carController.transform.position.z < 51)
@@ -323,7 +334,7 @@ public class GameTests : EngineTest
         Host.Press();
         Host.Run(2);
         Assert.True(parked.position.x - start.x > 5);
-        Assert.Contains("crash", car.GetComponent<AudioSource>().played.Select(c => c.name));
+        Assert.Equal(sound, car.GetComponent<AudioSource>().played.Any(c => c.name == "crash"));
         Assert.Null(game.carController);
         Host.Run(2);
         Assert.NotNull(Shown("GameOver"));

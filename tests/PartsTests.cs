@@ -169,9 +169,13 @@ public class PartsTests : EngineTest
     [Fact]
     public void CarController_DrivesTurnsAboutTheSidePivotAndStopsThroughTheGameController()
     {
-        Inactive("boot", typeof(UnitZ), typeof(GameManager)).SetActive(true);
-        var go = Inactive("car", typeof(CarController), typeof(Rigidbody), typeof(BoxCollider));
+        var boot = Inactive("boot", typeof(UnitZ), typeof(GameManager), typeof(DataManager));
+        boot.GetComponent<DataManager>().CarInfoConfig = boot.GetComponent<DataManager>().LevelDataConfig = new TextAsset("[]");
+        boot.SetActive(true);
+        var go = Inactive("car", typeof(CarController), typeof(Rigidbody), typeof(BoxCollider), typeof(AudioSource), typeof(AudioController));
         var car = Car<CarController>(go);
+        car.audioController = go.GetComponent<AudioController>();
+        car.audioController.audioClips = new[] { new AudioClip(), new AudioClip(), new AudioClip() };
         car.WheelTrails = Child(go, "trails");
         car.WheelTrails.SetActive(false);
         car.ForkParticle = Child(go, "flame", typeof(ParticleSystem)).GetComponent<ParticleSystem>();
@@ -190,10 +194,11 @@ public class PartsTests : EngineTest
         Assert.False(car.inParkingArea);
 
         car.rotateDir = 1;
-        car.Moving = false;
         car.Turning = true;
         Assert.True(car.ForkParticle.isPlaying);
         Host.Run(1);
+        car.Moving = false;
+        Assert.Equal(new[] { car.audioController.audioClips[0], car.audioController.audioClips[2] }, go.GetComponent<AudioSource>().played);
         Assert.True(car.WheelTrails.activeSelf);
         float heading = car.transform.rotation.eulerAngles.y;
         Assert.InRange(heading, 20, 90);
@@ -422,6 +427,7 @@ public class PartsTests : EngineTest
         Assert.Null(source.clip);
         audio.PlayOneShot(1);
         Assert.Same(audio.audioClips[1], source.clip);
+        Assert.False(source.loop);
 
         UnitZ.dataManager.AudioOn = false;
         source.clip = null;

@@ -56,17 +56,17 @@ namespace DG.Tweening
         /// <summary>
         /// Use it inside a coroutine to wait for a tween to reach the specified position (loops included, loops from 0 to infinite).
         /// <para>EG if you have a tween of 1 second with 2 loops, and want to wait until it's half of the second loop,
-        /// you will have to specify 2.5f</para>
+        /// you will have to specify 1.5f</para>
         /// </summary>
         public class WaitForPosition : CustomYieldInstruction
         {
             readonly Tween t;
             readonly float position;
             /// <summary>
-            /// Compares position times (completed loops + 1). For example, position 0.5 with 1
-            /// completed loop gives 0.5 * 2 = 1.0.
+            /// Compares position plus the completed loops' duration. For example, position 0.5 of a
+            /// 1 second tween with 1 completed loop gives 0.5 + 1 = 1.5.
             /// </summary>
-            public override bool keepWaiting { get { return t.active && t.position * (t.CompletedLoops() + 1) < position; } }
+            public override bool keepWaiting { get { return t.active && t.position + t.CompletedLoops() * t.Duration(false) < position; } }
             public WaitForPosition(Tween tween, float position) { t = tween; this.position = position; }
         }
 
