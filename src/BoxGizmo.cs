@@ -21,8 +21,7 @@ public class BoxGizmo : MonoBehaviour
         Gizmos.color = GizmosColor;
 
         Gizmos.DrawWireCube(transform.position + size * 0.5f, size);
-        Vector3 pos = transform.position + TxtPositionOffset;
-        Handles.Label(pos, HandleTxt);
+        Handles.Label(transform.position + TxtPositionOffset, HandleTxt);
         #endif
     }
 }

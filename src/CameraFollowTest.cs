@@ -28,8 +28,8 @@ public class CameraFollowTest : MonoBehaviour {
             }
 
             // Side following is full at the target Z and drops to zero five units behind it.
-            float posZ = Mathf.InverseLerp(targetPosition.z - 5, targetPosition.z, playerPosition.z);
-            targetPosition.x = Mathf.Lerp(targetPosition.x, playerPosition.x * 0.5f, posZ * 3 * Time.deltaTime);
+            float normalizedValue = Mathf.InverseLerp(targetPosition.z - 5, targetPosition.z, playerPosition.z);
+            targetPosition.x = Mathf.Lerp(targetPosition.x, playerPosition.x * 0.5f, normalizedValue * 3 * Time.deltaTime);
         }
         transform.rotation = Quaternion.Euler(pitch, yaw, roll);
         // The camera sits distance units behind the target along its rotated back direction.
@@ -38,9 +38,8 @@ public class CameraFollowTest : MonoBehaviour {
 
     private void SetOffsets(bool snap)
     {
-        Vector3 offsetVector = Vector3.zero;
-        offsetVector.z = inGameOffset;
-        offsetTarget = offsetVector;
+        offsetTarget = Vector3.zero;
+        offsetTarget.z = inGameOffset;
 
            // The offset eases toward (0, 0, inGameOffset) at a rate of 2 per second.
            offset = Vector3.Lerp(offset, offsetTarget, 2 * Time.deltaTime);

@@ -57,8 +57,7 @@ public class CarManager : MonoBehaviour
         }
         else
         {
-            List<GameObject> obj = new List<GameObject>();
-            objPool.Add(key, obj);
+            objPool.Add(key, new List<GameObject>());
         }
 
         if (!g)
@@ -105,8 +104,7 @@ public class CarManager : MonoBehaviour
         }
         else
         {
-            List<GameObject> obj = new List<GameObject>();
-            objPool.Add(key, obj);
+            objPool.Add(key, new List<GameObject>());
         }
 
         if (!g)
@@ -151,8 +149,7 @@ public class CarManager : MonoBehaviour
         }
         else
         {
-            List<GameObject> obj = new List<GameObject>();
-            objPool.Add(key, obj);
+            objPool.Add(key, new List<GameObject>());
         }
 
         if (!g)
@@ -246,8 +243,7 @@ public class CarManager : MonoBehaviour
     public GameObject GetPoliceCar()
     {
         // Not pooled; every call creates a new instance.
-        GameObject go = Instantiate(policeCarPrefab, Vector3.zero, Quaternion.identity);
-        return go;
+        return Instantiate(policeCarPrefab, Vector3.zero, Quaternion.identity);
     }
 
 

@@ -89,8 +89,7 @@ public class DataManager : MonoBehaviour
       ld.State = state;
       ld.StarsCount = starCount;
 
-      string jsonT = JsonUtils.ToJson(levelDataArray);
-      PlayerPrefs.SetString(Common.ST_LevelInfo,jsonT);
+      PlayerPrefs.SetString(Common.ST_LevelInfo,JsonUtils.ToJson(levelDataArray));
 
     }
   }

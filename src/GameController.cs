@@ -68,7 +68,6 @@ public class GameController : MonoBehaviour {
 
 
 	    GameObject PoliceCar = UnitZ.carManager.GetPoliceCar();
-	    Material tmpMat = UnitZ.carManager.GetRandomMaterial();
 
 	    if (PoliceCar)
 	    {
@@ -370,9 +369,7 @@ public class GameController : MonoBehaviour {
           //规正显示
           if (ParkingEffect)
           {
-            Vector3 carParkingPos = carController.transform.position;
-
-            ParkingEffect.transform.position = carParkingPos;
+            ParkingEffect.transform.position = carController.transform.position;
             ParkingEffect.ShowEffect();
 
           }

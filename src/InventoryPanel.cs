@@ -11,8 +11,7 @@ public class InventoryPanel : MonoBehaviour {
   {
     if (UnitZ.dataManager)
     {
-      PlayerInfo playerInfo = UnitZ.dataManager.playerInfo;
-      CoinLabel.text = playerInfo.Coins.ToString();
+      CoinLabel.text = UnitZ.dataManager.playerInfo.Coins.ToString();
 
     }
 
@@ -37,8 +36,7 @@ public class InventoryPanel : MonoBehaviour {
 
     if (notifyEvent.Type == "UpdateCoin")
     {
-      PlayerInfo playerInfo = UnitZ.dataManager.playerInfo;
-      CoinLabel.text = playerInfo.Coins.ToString();
+      CoinLabel.text = UnitZ.dataManager.playerInfo.Coins.ToString();
 
     }
 

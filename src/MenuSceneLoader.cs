@@ -11,6 +11,6 @@ public class MenuSceneLoader : MonoBehaviour
     {
         // The prefab is only expected to be instantiated once.
         if (m_Go == null)
-            m_Go = (GameObject) Instantiate(menuUI);
+            m_Go = Instantiate(menuUI);
     }
 }

@@ -34,10 +34,10 @@ public class Rode : MonoBehaviour
     public void CreateSideItems()
     {
         int ParkingIndex = Random.Range(0, parkPlaceList.Length);
-        int NoPathPlaceIndex = Random.Range(0, parkPlaceList.Length);
+        int NoParkPlaceIndex = Random.Range(0, parkPlaceList.Length);
 
         //创建概率
-        int CreateIndex = Random.Range(0, 10) < 9 ? ParkingIndex : NoPathPlaceIndex;
+        int CreateIndex = Random.Range(0, 10) < 9 ? ParkingIndex : NoParkPlaceIndex;
 
         // Levels below 3 always target the parking index.
         if (UnitZ.dataManager != null && UnitZ.dataManager.playerInfo != null && UnitZ.dataManager.playerInfo.CurLevelId < 3)
@@ -67,8 +67,7 @@ public class Rode : MonoBehaviour
                         // Level 0 places the arrow at the bay's z and mirrors it in x when the bay
                         // lies left of x = 0.
                         ParkArrow.gameObject.SetActive(true);
-                        Vector3 pos = new Vector3(0, 0, parkPlaceList[i].transform.position.z);
-                        ParkArrow.position = pos;
+                        ParkArrow.position = new Vector3(0, 0, parkPlaceList[i].transform.position.z);
                         ParkArrow.localScale =  parkPlaceList[i].transform.position.x < 0 ? new Vector3(-1, 1, 1) : Vector3.one;
                     }
                 }

@@ -14,15 +14,13 @@ public class RodeManager : MonoBehaviour
     {
         Rode rode = null;
         int id = Random.Range(0, rodePrefabs.Length);
-        GameObject rodeObj = (GameObject)GameObject.Instantiate(rodePrefabs[id], Vector3.zero, Quaternion.identity);
+        GameObject rodeObj = GameObject.Instantiate(rodePrefabs[id], Vector3.zero, Quaternion.identity);
         if (rodeObj != null)
         {
             rodeObj.SetActive(false);
             rode = rodeObj.GetComponent<Rode>();
 
-            Vector3 pos = Vector3.zero;
-           
-            rodeObj.transform.position = pos;
+            rodeObj.transform.position = Vector3.zero;
         }
         return rode;
     }
