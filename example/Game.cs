@@ -13,7 +13,7 @@ public static class Game
     public static void Register()
     {
         Host.Scenes["Boot"] = Boot;
-        Host.Scenes["Main"] = Main;
+        Host.Scenes["Main"] = Menu;
         Host.Scenes["Game"] = Level;
     }
 
@@ -65,7 +65,7 @@ public static class Game
 
         var road = Make("Road", p);
         var rode = road.AddComponent<Rode>();
-        Box(road, new Vector3(0, 0, 100), new Vector3(30, 10, 200), true);
+        Box(road, new Vector3(0, 0, rode.RodeLength / 2f), new Vector3(30, 10, rode.RodeLength), true);
         rode.ParkArrow = Make("ParkArrow", road.transform).transform;
         foreach (float z in new[] { 60f, 140f })
             foreach (int side in new[] { 1, -1 })
@@ -126,7 +126,7 @@ public static class Game
         return go;
     }
 
-    static void Main()
+    static void Menu()
     {
         var root = Make("Menu", null, typeof(MainMenu)).transform;
         var menu = root.GetComponent<MainMenu>();

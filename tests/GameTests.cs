@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The game played through the example's boot object and scenes (jobs F1 to F16).</summary>
+/// <summary>The game played through the example's boot object and scenes.</summary>
 public class GameTests : EngineTest
 {
     public GameTests()

@@ -6,7 +6,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The parts that the game or the engine calls on their own (jobs C1 to C15).</summary>
+/// <summary>The parts that the game or the engine calls on their own.</summary>
 public class PartsTests : EngineTest
 {
     [Fact]
